@@ -1,0 +1,67 @@
+using System.Windows.Media.Media3D;
+
+namespace QUASANIA.IO.Model
+{
+    /// <summary>
+    /// Helper class with static methods for calculating normals, texture coordinates translation.
+    /// </summary>
+    public sealed class Helper
+    {
+        /// <summary>
+        /// Initializes a new instance of <see cref="Helper"/> class.
+        /// </summary>
+        private Helper()
+        {
+
+        }
+
+        /// <summary>
+        /// Calculates the normal vector of 3D surface.
+        /// </summary>
+        /// <param name="point1">The first points defining surface plane.</param>
+        /// <param name="point2">The second points defining surface plane.</param>
+        /// <param name="point3">The third points defining surface plane.</param>
+        /// <returns>Returns normal vector of a surface.</returns>
+        public static Vector3D CalculateNormals(Point3D point1, Point3D point2, Point3D point3)
+        {
+            // Both edges are taken in winding order, so the result follows the right-hand rule.
+            // Example: (0,0,0), (1,0,0), (1,1,0) gives u = (1,0,0), v = (0,1,0) and a normal of
+            // (0,0,1).
+            Vector3D u = new Vector3D((point2.X - point1.X), (point2.Y - point1.Y), (point2.Z - point1.Z));
+            Vector3D v = new Vector3D((point3.X - point2.X), (point3.Y - point2.Y), (point3.Z - point2.Z));
+            // The result is not normalised, and its length equals twice the triangle area.
+            return Vector3D.CrossProduct(u, v);
+        }
+
+        /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
+        public static void TranslateToPositiveQuadrant(ref MeshGeometry3D mesh)
+        {
+        }
+
+        /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
+        public static void SetNormals(ref MeshGeometry3D mesh)
+        {
+        }
+
+        /// <summary>
+        /// Sets texture coordinates for every vertex referenced by the triangle indices.
+        /// </summary>
+        /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
+        public static void SetTextureCoords(ref MeshGeometry3D mesh)
+        {
+            // This is a wildly incomplete solution at best:
+            double invertedSizeX = 1.0 / (mesh.Bounds.SizeX - 1.0);
+            // The y factor works like x. With SizeY = 5, a vertex at y = 2 maps to v = 0.5.
+            double invertedSizeY = 1.0 / (mesh.Bounds.SizeY - 1.0);
+
+            // Coordinates are appended, one per triangle index. Existing entries are kept, and a
+            // mesh without indices gets none.
+            foreach (int index in mesh.TriangleIndices)
+            {
+                Point3D vertex = mesh.Positions[index];
+                mesh.TextureCoordinates.Add(new System.Windows.Point(vertex.X * invertedSizeX, vertex.Y * invertedSizeY));
+            }
+        }
+
+    }
+}

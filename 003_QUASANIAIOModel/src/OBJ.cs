@@ -1,0 +1,394 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Media.Media3D;
+
+namespace QUASANIA.IO.Model
+{
+    /// <summary>
+    /// The OBJ file format is a simple data-format that represents 3D geometry alone – 
+    /// namely, the position of each vertex, the UV position of each texture coordinate vertex, 
+    /// vertex normals, and the faces that make each polygon defined as a list of vertices, and texture vertices.
+    /// </summary>
+    public sealed class OBJ
+    {
+        /// <summary>
+        /// Event used for for reporting the progress made and for showing the progres bar.
+        /// </summary>
+        public event EventHandler<ProgressBarEventArgs> ProgressEvent;
+
+        /// <summary>
+        /// Event argument passed through the progress event.
+        /// </summary>
+        public ProgressBarEventArgs progressBarArguments;
+
+        #region Local variables
+
+        /// <summary>
+        /// Cloud of vertexes defined in file.
+        /// </summary>
+        private Dictionary<int, Point3D> vertexCloud;
+
+        /// <summary>
+        /// Texture coordinates.
+        /// </summary>
+        private Dictionary<int, Point> textutreCoords;
+
+        /// <summary>
+        /// Normals.
+        /// </summary>
+        private Dictionary<int, Vector3D> normalsVectors;
+
+        /// <summary>
+        /// If the object is already translated to the origin position.
+        /// </summary>
+        private bool isTranslated;
+
+        /// <summary>
+        /// The first vertex defining the plane of stl surface.
+        /// </summary>
+        private Point3D point1;
+
+        /// <summary>
+        /// The second vertex defining the plane of stl surface.
+        /// </summary>
+        private Point3D point2;
+
+        /// <summary>
+        /// The third vertex defining the plane of stl surface.
+        /// </summary>
+        private Point3D point3;
+
+        #endregion
+
+        #region Constructor/Destructor
+        /// <summary>
+        /// Initializes a new instance of <see cref="OBJ"/> class.
+        /// </summary>
+        public OBJ()
+        {
+            // Both dictionaries live as long as the instance. A second Read on the same object
+            // restarts numbering at 1, so Add throws on the duplicate keys.
+            vertexCloud = new Dictionary<int, Point3D>();
+            normalsVectors = new Dictionary<int, Vector3D>();
+        }
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Reads OBJ formated file.
+        /// </summary>
+        /// <param name="mesh"><see cref="MeshGeometry3D"/> reference.</param>
+        /// <param name="fileSource">Path to source/input file.</param>
+        public void Read(ref MeshGeometry3D mesh, string fileSource)
+        {
+            StringBuilder stringBuilder;
+            long fileSize = 0;
+            long fileRunningReadSize = 0;
+            int percent = 0;
+
+            FileInfo fileInfo = new FileInfo(fileSource);
+            fileSize = fileInfo.Length;
+
+            using (StreamReader reader = new StreamReader(fileSource))
+            {
+                stringBuilder = new StringBuilder();
+
+                // The counters are pre-incremented, so the first v, vt and vn entries get key 1.
+                // This matches the 1-based indices used by face lines.
+                int vseq = 0;
+                int vtseq = 0;
+                int vnseq = 0;
+
+                while (!reader.EndOfStream)
+                {
+                    stringBuilder.Append(reader.ReadLine());
+                    // Line terminators are not counted, so the percentage ends slightly below 100.
+                    fileRunningReadSize += stringBuilder.Length;
+
+                    // Only spaces separate fields. A tab-separated line stays a single token and
+                    // falls to the default case.
+                    string[] data = stringBuilder.ToString().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+
+                    // Keywords match in any letter case. An empty line yields an empty string and
+                    // is ignored.
+                    switch (data.Length > 0 ? data[0].ToUpper() : string.Empty)
+                    {
+                        case "#":
+                            break;
+                        case "V":
+                            {
+                                ParseVertex(++vseq, data);
+                            }
+                            break;
+                        case "VT":
+                            {
+                                ParseVertexTextureCoords(++vtseq, data);
+                            }
+                            break;
+                        case "VN":
+                            {
+                                ParseVertexNormals(++vnseq, data);
+                            }
+                            break;
+                        case "S":
+                            break;
+                        case "F":
+                            {
+                                // A face is handled as soon as it is read, so every vertex it
+                                // names must appear earlier in the file. A missing key throws
+                                // KeyNotFoundException.
+                                ParseFace(ref mesh, data);
+                            }
+                            break;
+                        default:
+                            break;
+                    }
+                    stringBuilder.Remove(0, stringBuilder.Length);
+
+                    percent = (int)(((float)fileRunningReadSize / (float)fileSize) * 100.0f);
+                    if (ProgressEvent != null)
+                    {
+                        progressBarArguments = new ProgressBarEventArgs(percent);
+                        ProgressEvent(this, progressBarArguments);
+                    }
+                }
+
+                Helper.SetTextureCoords(ref mesh);
+
+                if (ProgressEvent != null)
+                {
+                    progressBarArguments = new ProgressBarEventArgs(0);
+                    ProgressEvent(this, progressBarArguments);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Parse vertex texture coordinates.
+        /// </summary>
+        /// <param name="vt">Position in cloud.</param>
+        /// <param name="data">Texture coordinates.</param>
+        private void ParseVertexTextureCoords(int vt, string[] data)
+        {
+            double x = Convert.ToDouble(data[1]);
+            double y = Convert.ToDouble(data[2]);
+        }
+
+
+        /// <summary>
+        /// Parse face.
+        /// </summary>
+        /// <param name="mesh"><see cref="MeshGeometry3D"></see> object reference.</param>
+        /// <param name="data">Face data.</param>
+        private void ParseFace(ref MeshGeometry3D mesh, string[] data)
+        {
+            //Face is represented by three points
+            if (data.Length != 4) // reference "face" and three vertex line
+            {
+                // Only triangles are taken: the keyword plus three corners. Faces with more
+                // corners are silently skipped.
+                return;
+            }
+
+            // This runs once, at the first face. It needs at least one vertex already parsed,
+            // otherwise Max throws InvalidOperationException.
+            if (!isTranslated)
+            {
+                Translate();
+            }
+
+            foreach (string line in data)
+            {
+                if (line.ToUpper().Equals("F"))
+                {
+                    continue;
+                }
+
+                string[] vertex = line.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+
+                // Plain "7" and "7//3" corners use only the leading vertex number. Negative
+                // relative indices find no key and throw.
+                if (!line.Contains("/") || line.Contains("//"))
+                {
+                    int vertIndex = Convert.ToInt32(vertex[0]);
+                    mesh.Positions.Add(vertexCloud[vertIndex]);
+                    continue;
+                }
+
+                int vertIndex2 = Convert.ToInt32(vertex[0]);
+                int vertIndex1 = Convert.ToInt32(vertex[0]);
+                int vertIndex3 = Convert.ToInt32(vertex[0]);
+                mesh.Positions.Add(vertexCloud[vertIndex2]);
+                mesh.Positions.Add(vertexCloud[vertIndex1]);
+                mesh.Positions.Add(vertexCloud[vertIndex3]);
+
+                int normalIndex1 = Convert.ToInt32(vertex[1]);
+                int normalIndex2 = Convert.ToInt32(vertex[1]);
+                int normalIndex3 = Convert.ToInt32(vertex[1]);
+
+                mesh.Normals.Add(normalsVectors[normalIndex1]);
+                mesh.Normals.Add(normalsVectors[normalIndex2]);
+                mesh.Normals.Add(normalsVectors[normalIndex2]);
+            }
+        }
+
+        private void Translate()
+        {
+            double maxX = vertexCloud.Max(v => v.Value.X);
+            double minX = vertexCloud.Min(v => v.Value.X);
+            double maxY = vertexCloud.Max(v => v.Value.Y);
+            double minY = vertexCloud.Min(v => v.Value.Y);
+
+            isTranslated = true;
+        }
+
+        /// <summary>
+        /// Parse vertex normals.
+        /// </summary>
+        /// <param name="vn">Position in cloud.</param>
+        /// <param name="data">Vertex normals.</param>
+        private void ParseVertexNormals(int vn, string[] data)
+        {
+            double x = Convert.ToDouble(data[1]);
+            double y = Convert.ToDouble(data[2]);
+            double z = Convert.ToDouble(data[3]);
+            // Normals are keyed by their order of appearance, starting at 1. A duplicate key
+            // throws ArgumentException.
+            normalsVectors.Add(vn, new Vector3D(x, y, z));
+        }
+
+        /// <summary>
+        /// Parse vertex.
+        /// </summary>
+        /// <param name="v">Position in cloud.</param>
+        /// <param name="data">Vertex</param>
+        private void ParseVertex(int v, string[] data)
+        {
+            double x = Convert.ToDouble(data[1]);
+            double y = Convert.ToDouble(data[2]);
+            double z = Convert.ToDouble(data[3]);
+            // Vertices are keyed by their order of appearance, starting at 1, and must have at
+            // least three coordinates or the indexing throws.
+            vertexCloud.Add(v, new Point3D(x, y, z));
+        }
+
+        /// <summary>
+        /// Saves <see cref="MeshGeometry3D"/> object to OBJ format file.
+        /// </summary>
+        /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
+        /// <param name="fileDestination">Path to destination/output file.</param>
+        public void Save(MeshGeometry3D mesh, string fileDestination)
+        {
+            int nrOfTriangles = mesh.TriangleIndices.Count;
+            using (StreamWriter file = new StreamWriter(fileDestination))
+            {
+                file.WriteLine("# " + Path.GetFileNameWithoutExtension(fileDestination));
+
+                
+                // One v line is written per triangle index, so a position shared by several
+                // triangles is written once per use.
+                foreach (int index in mesh.TriangleIndices)
+                {
+                    Point3D point = mesh.Positions[index];
+                    file.WriteLine(string.Format("v {0} {1} {2}", (float)point.X, (float)point.Y, (float)point.Z));
+                }
+
+                if (mesh.TextureCoordinates.Count > 0)
+                {
+                    foreach (int index in mesh.TriangleIndices)
+                    {
+                        System.Windows.Point uv = mesh.TextureCoordinates[index];
+                        file.WriteLine(string.Format("vt {0} {1}", (float)uv.X, (float)uv.Y));
+                    }
+                }
+
+                
+                if (mesh.Normals.Count > 0)
+                {
+                    foreach (int index in mesh.TriangleIndices)
+                    {
+                        Vector3D n = mesh.Normals[index];
+                        file.WriteLine(string.Format("vn {0} {1} {2}", (float)n.X, (float)n.Y, (float)n.Z));
+                    }
+                }
+
+                StringBuilder stringBuilder = new StringBuilder();
+                for (int index = 0; index < (mesh.TriangleIndices.Count / 3); index++)
+                {
+                    stringBuilder.Append("f ");
+                    stringBuilder.Append(((float)mesh.TriangleIndices[index]).ToString());
+
+                    if (mesh.TextureCoordinates.Count > 0)
+                    {
+                        stringBuilder.Append("/");
+                        stringBuilder.Append(index.ToString());
+                    }
+
+                    if (mesh.Normals.Count > 0)
+                    {
+                        if (mesh.TextureCoordinates.Count > 0)
+                        {
+                            stringBuilder.Append("/");
+                        }
+                        else
+                        {
+                            stringBuilder.Append("//");
+                        }
+
+                        stringBuilder.Append(index.ToString());
+                    }
+                    file.WriteLine(stringBuilder.ToString());
+                    stringBuilder.Remove(0, stringBuilder.Length);
+                }
+            }
+
+            // Only this final reset to 0 is raised. No progress is reported while saving.
+            if (ProgressEvent != null)
+            {
+                progressBarArguments = new ProgressBarEventArgs(0);
+                ProgressEvent(this, progressBarArguments);
+            }
+        }
+        #endregion
+
+        #region Event declarations
+        /// <summary>
+        /// Event argument passed through the progress event.
+        /// </summary>
+        /// <seealso cref="System.EventArgs" />
+        public class ProgressBarEventArgs : EventArgs
+        {
+            /// <summary>
+            /// The percentage value of current progress.
+            /// </summary>
+            private int _percent;
+
+            /// <summary>
+            /// Gets the percentage value.
+            /// </summary>
+            /// <value>
+            /// The percentage value of current progress.
+            /// </value>
+            public int Percent
+            {
+                get { return _percent; }
+            }
+
+            /// <summary>
+            /// Initializes a new instance of <see cref="ProgressBarEventArgs"/> class.
+            /// </summary>
+            /// <param name="percent">The percentage value of current progress.</param>
+            public ProgressBarEventArgs(int percent)
+            {
+                _percent = percent;
+            }
+        }
+        #endregion
+
+    }
+}
