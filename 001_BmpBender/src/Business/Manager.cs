@@ -313,7 +313,7 @@ namespace BmpBender.Business
                     // ASC output goes through the STL writer in its ASC format. Formats other than
                     // ASC and OBJ are ignored.
                     STL stl = new STL();
-                    stl.Save(mesh3d, fileName, QUASANIA.IO.Model.Format.ASC);
+                    stl.Save(mesh3d, fileName, QUASANIA.IO.Model.Format.ASCII);
                 }
                 else if (modelType == ModelFormat.OBJ)
                 {

@@ -63,9 +63,9 @@ namespace BmpBender.Drawing
                 return;
             }
 
-            // Width and height are both divided by this value, so 2,560,000 pixels gives 4 / 2 = 2
-            // and a 800x800 result of 640,000 pixels.
-            percent = pixelCount / MAX_PIXEL_COUNT / 2;            
+            // Width and height are both divided by this value, the square root of the ratio to the
+            // limit, so 2,560,000 pixels gives 2 and 1,000,000 gives 1.25: 800x800, 640,000 pixels.
+            percent = Math.Sqrt(pixelCount / MAX_PIXEL_COUNT);            
             SmallinizeImage(ref image, percent);
         }
 
