@@ -27,7 +27,11 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
         public DiffuseMaterial DiffuseSurfaceMaterial
         {
             get { return _diffuseSurfaceMaterial; }
-            set { _diffuseSurfaceMaterial = value; }
+            set
+            {
+                _diffuseSurfaceMaterial = value;
+                _geometry.Material = _diffuseSurfaceMaterial;
+            }
         }
 
         public DiffuseMaterial DiffuseBackMaterial

@@ -33,14 +33,35 @@ namespace QUASANIA.IO.Model
             return Vector3D.CrossProduct(u, v);
         }
 
+        /// <summary>
+        /// Moves every position so that the mesh's X and Y minimum are 0; Z stays.
+        /// </summary>
         /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
         public static void TranslateToPositiveQuadrant(ref MeshGeometry3D mesh)
         {
+            Rect3D bounds = mesh.Bounds;
+            for (int index = 0; index < mesh.Positions.Count; index++)
+            {
+                Point3D point = mesh.Positions[index];
+                mesh.Positions[index] = new Point3D(point.X - bounds.X, point.Y - bounds.Y, point.Z);
+            }
         }
 
+        /// <summary>
+        /// Adds the normal of each triangle of the triangle indices once for each of its three indices.
+        /// </summary>
         /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
         public static void SetNormals(ref MeshGeometry3D mesh)
         {
+            for (int index = 0; index + 2 < mesh.TriangleIndices.Count; index += 3)
+            {
+                Vector3D normal = CalculateNormals(mesh.Positions[mesh.TriangleIndices[index]],
+                                                   mesh.Positions[mesh.TriangleIndices[index + 1]],
+                                                   mesh.Positions[mesh.TriangleIndices[index + 2]]);
+                mesh.Normals.Add(normal);
+                mesh.Normals.Add(normal);
+                mesh.Normals.Add(normal);
+            }
         }
 
         /// <summary>

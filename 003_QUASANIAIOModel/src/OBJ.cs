@@ -220,29 +220,29 @@ namespace QUASANIA.IO.Model
                     continue;
                 }
 
-                int vertIndex2 = Convert.ToInt32(vertex[0]);
+                // "7/3" and "7/3/5": the first number is the vertex, the third the normal.
                 int vertIndex1 = Convert.ToInt32(vertex[0]);
-                int vertIndex3 = Convert.ToInt32(vertex[0]);
-                mesh.Positions.Add(vertexCloud[vertIndex2]);
                 mesh.Positions.Add(vertexCloud[vertIndex1]);
-                mesh.Positions.Add(vertexCloud[vertIndex3]);
 
-                int normalIndex1 = Convert.ToInt32(vertex[1]);
-                int normalIndex2 = Convert.ToInt32(vertex[1]);
-                int normalIndex3 = Convert.ToInt32(vertex[1]);
-
-                mesh.Normals.Add(normalsVectors[normalIndex1]);
-                mesh.Normals.Add(normalsVectors[normalIndex2]);
-                mesh.Normals.Add(normalsVectors[normalIndex2]);
+                if (vertex.Length > 2)
+                {
+                    int normalIndex1 = Convert.ToInt32(vertex[2]);
+                    mesh.Normals.Add(normalsVectors[normalIndex1]);
+                }
             }
         }
 
         private void Translate()
         {
-            double maxX = vertexCloud.Max(v => v.Value.X);
             double minX = vertexCloud.Min(v => v.Value.X);
-            double maxY = vertexCloud.Max(v => v.Value.Y);
             double minY = vertexCloud.Min(v => v.Value.Y);
+
+            // Moves the cloud so that its X and Y minimum are 0, as Helper.TranslateToPositiveQuadrant does.
+            foreach (int key in vertexCloud.Keys.ToList())
+            {
+                Point3D point = vertexCloud[key];
+                vertexCloud[key] = new Point3D(point.X - minX, point.Y - minY, point.Z);
+            }
 
             isTranslated = true;
         }
@@ -320,27 +320,32 @@ namespace QUASANIA.IO.Model
                 StringBuilder stringBuilder = new StringBuilder();
                 for (int index = 0; index < (mesh.TriangleIndices.Count / 3); index++)
                 {
-                    stringBuilder.Append("f ");
-                    stringBuilder.Append(((float)mesh.TriangleIndices[index]).ToString());
-
-                    if (mesh.TextureCoordinates.Count > 0)
+                    stringBuilder.Append("f");
+                    // The n-th v, vt and vn lines written above are corner n, counted from 1.
+                    for (int corner = index * 3 + 1; corner <= index * 3 + 3; corner++)
                     {
-                        stringBuilder.Append("/");
-                        stringBuilder.Append(index.ToString());
-                    }
+                        stringBuilder.Append(" ");
+                        stringBuilder.Append(corner.ToString());
 
-                    if (mesh.Normals.Count > 0)
-                    {
                         if (mesh.TextureCoordinates.Count > 0)
                         {
                             stringBuilder.Append("/");
-                        }
-                        else
-                        {
-                            stringBuilder.Append("//");
+                            stringBuilder.Append(corner.ToString());
                         }
 
-                        stringBuilder.Append(index.ToString());
+                        if (mesh.Normals.Count > 0)
+                        {
+                            if (mesh.TextureCoordinates.Count > 0)
+                            {
+                                stringBuilder.Append("/");
+                            }
+                            else
+                            {
+                                stringBuilder.Append("//");
+                            }
+
+                            stringBuilder.Append(corner.ToString());
+                        }
                     }
                     file.WriteLine(stringBuilder.ToString());
                     stringBuilder.Remove(0, stringBuilder.Length);

@@ -184,8 +184,9 @@ namespace QUASANIA.IO.Model
                     }
                 }
 
-                // Texture coordinates are built only after every position is in the mesh, because
-                // they depend on the mesh bounds.
+                // Texture coordinates are built only after every position is in the mesh and moved
+                // to X and Y from 0, because they depend on the mesh bounds.
+                Helper.TranslateToPositiveQuadrant(ref mesh);
                 Helper.SetTextureCoords(ref mesh);
 
                 if (ProgressEvent != null)
@@ -272,6 +273,8 @@ namespace QUASANIA.IO.Model
                     }
                 }
             }
+
+            Helper.TranslateToPositiveQuadrant(ref mesh);
 
             // Scales x and y by 1 / (size − 1). With SizeX = 11, a vertex at x = 5 maps to u =
             // 0.5. A size of exactly 1 divides by zero and yields infinity rather than throwing.

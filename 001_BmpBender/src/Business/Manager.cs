@@ -108,7 +108,7 @@ namespace BmpBender.Business
                 }
             }
 
-            private void obj_ProgressEvent(object sender, ProgressBarEventArgs e)
+            private void obj_ProgressEvent(object sender, OBJ.ProgressBarEventArgs e)
             {
                 if (_progressEvent != null)
                 {
@@ -116,7 +116,7 @@ namespace BmpBender.Business
                 }
             }
 
-            private void stl_ProgressEvent(object sender, ProgressBarEventArgs e)
+            private void stl_ProgressEvent(object sender, STL.ProgressBarEventArgs e)
              {
                 if (_progressEvent != null)
                 {
@@ -238,12 +238,16 @@ namespace BmpBender.Business
                 if (fileName.ToUpper().EndsWith(".OBJ"))
                 {
                     OBJ obj = new OBJ();
+                    obj.ProgressEvent += new EventHandler<OBJ.ProgressBarEventArgs>(obj_ProgressEvent);
                     obj.Read(ref mesh3d, fileName);
+                    obj.ProgressEvent -= new EventHandler<OBJ.ProgressBarEventArgs>(obj_ProgressEvent);
                 }
                 else if (fileName.ToUpper().EndsWith(".STL"))
                 {
                     STL stl = new STL();
+                    stl.ProgressEvent += new EventHandler<STL.ProgressBarEventArgs>(stl_ProgressEvent);
                     stl.Read(ref mesh3d, fileName);
+                    stl.ProgressEvent -= new EventHandler<STL.ProgressBarEventArgs>(stl_ProgressEvent);
                 }
             }
 
@@ -313,12 +317,16 @@ namespace BmpBender.Business
                     // ASC output goes through the STL writer in its ASC format. Formats other than
                     // ASC and OBJ are ignored.
                     STL stl = new STL();
+                    stl.ProgressEvent += new EventHandler<STL.ProgressBarEventArgs>(stl_ProgressEvent);
                     stl.Save(mesh3d, fileName, QUASANIA.IO.Model.Format.ASCII);
+                    stl.ProgressEvent -= new EventHandler<STL.ProgressBarEventArgs>(stl_ProgressEvent);
                 }
                 else if (modelType == ModelFormat.OBJ)
                 {
                     OBJ obj = new OBJ();
+                    obj.ProgressEvent += new EventHandler<OBJ.ProgressBarEventArgs>(obj_ProgressEvent);
                     obj.Save(mesh3d, fileName);
+                    obj.ProgressEvent -= new EventHandler<OBJ.ProgressBarEventArgs>(obj_ProgressEvent);
                 }
             }
 
