@@ -136,12 +136,12 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
                     else
                     {
                         // Takes the drag direction as an angle from the asin of |dy| over the drag
-                        // length, then adds an offset for the quadrant. For example, dx = 3 and dy
-                        // = 4 gives asin(0.8), about 0.927 rad.
+                        // length, then places it in its quadrant. For example, dx = 3 and dy = 4
+                        // gives asin(0.8), about 0.927 rad, and dx = -3, dy = 4 gives pi - 0.927.
                         angle = Math.Asin(Math.Abs(changedY)/Math.Sqrt(Math.Pow(changedX, 2) + Math.Pow(changedY, 2)));
                         if (changedX < 0 && changedY > 0)
                         {
-                            angle += (1*Math.PI/2);
+                            angle = Math.PI - angle;
                         }
                         else if (changedX < 0 && changedY < 0)
                         {
@@ -149,7 +149,7 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
                         }
                         else if (changedX > 0 && changedY < 0)
                         {
-                            angle += (3*Math.PI/2);
+                            angle = 2*Math.PI - angle;
                         }
                     }
                 }

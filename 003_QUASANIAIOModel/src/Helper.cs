@@ -48,24 +48,29 @@ namespace QUASANIA.IO.Model
         }
 
         /// <summary>
-        /// Adds the normal of each triangle of the triangle indices once for each of its three indices.
+        /// Adds one normal per position: the sum of the normals of the triangles that use it.
         /// </summary>
         /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
         public static void SetNormals(ref MeshGeometry3D mesh)
         {
+            Vector3D[] normals = new Vector3D[mesh.Positions.Count];
             for (int index = 0; index + 2 < mesh.TriangleIndices.Count; index += 3)
             {
                 Vector3D normal = CalculateNormals(mesh.Positions[mesh.TriangleIndices[index]],
                                                    mesh.Positions[mesh.TriangleIndices[index + 1]],
                                                    mesh.Positions[mesh.TriangleIndices[index + 2]]);
-                mesh.Normals.Add(normal);
-                mesh.Normals.Add(normal);
+                normals[mesh.TriangleIndices[index]] += normal;
+                normals[mesh.TriangleIndices[index + 1]] += normal;
+                normals[mesh.TriangleIndices[index + 2]] += normal;
+            }
+            foreach (Vector3D normal in normals)
+            {
                 mesh.Normals.Add(normal);
             }
         }
 
         /// <summary>
-        /// Sets texture coordinates for every vertex referenced by the triangle indices.
+        /// Sets texture coordinates for every position of the mesh.
         /// </summary>
         /// <param name="mesh"><see cref="MeshGeometry3D"></see> reference.</param>
         public static void SetTextureCoords(ref MeshGeometry3D mesh)
@@ -75,11 +80,10 @@ namespace QUASANIA.IO.Model
             // The y factor works like x. With SizeY = 5, a vertex at y = 2 maps to v = 0.5.
             double invertedSizeY = 1.0 / (mesh.Bounds.SizeY - 1.0);
 
-            // Coordinates are appended, one per triangle index. Existing entries are kept, and a
-            // mesh without indices gets none.
-            foreach (int index in mesh.TriangleIndices)
+            // Coordinates are appended, one per position, so the n-th belongs to the n-th
+            // position. Existing entries are kept.
+            foreach (Point3D vertex in mesh.Positions)
             {
-                Point3D vertex = mesh.Positions[index];
                 mesh.TextureCoordinates.Add(new System.Windows.Point(vertex.X * invertedSizeX, vertex.Y * invertedSizeY));
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -70,8 +71,8 @@ namespace QUASANIA.IO.Model
         /// </summary>
         public OBJ()
         {
-            // Both dictionaries live as long as the instance. A second Read on the same object
-            // restarts numbering at 1, so Add throws on the duplicate keys.
+            // Both dictionaries live as long as the instance. Read empties them first, because
+            // each file numbers its entries from 1.
             vertexCloud = new Dictionary<int, Point3D>();
             normalsVectors = new Dictionary<int, Vector3D>();
         }
@@ -93,6 +94,10 @@ namespace QUASANIA.IO.Model
 
             FileInfo fileInfo = new FileInfo(fileSource);
             fileSize = fileInfo.Length;
+
+            vertexCloud.Clear();
+            normalsVectors.Clear();
+            isTranslated = false;
 
             using (StreamReader reader = new StreamReader(fileSource))
             {
@@ -175,8 +180,8 @@ namespace QUASANIA.IO.Model
         /// <param name="data">Texture coordinates.</param>
         private void ParseVertexTextureCoords(int vt, string[] data)
         {
-            double x = Convert.ToDouble(data[1]);
-            double y = Convert.ToDouble(data[2]);
+            double x = Convert.ToDouble(data[1], CultureInfo.InvariantCulture);
+            double y = Convert.ToDouble(data[2], CultureInfo.InvariantCulture);
         }
 
 
@@ -216,12 +221,14 @@ namespace QUASANIA.IO.Model
                 if (!line.Contains("/") || line.Contains("//"))
                 {
                     int vertIndex = Convert.ToInt32(vertex[0]);
+                    mesh.TriangleIndices.Add(mesh.Positions.Count);
                     mesh.Positions.Add(vertexCloud[vertIndex]);
                     continue;
                 }
 
                 // "7/3" and "7/3/5": the first number is the vertex, the third the normal.
                 int vertIndex1 = Convert.ToInt32(vertex[0]);
+                mesh.TriangleIndices.Add(mesh.Positions.Count);
                 mesh.Positions.Add(vertexCloud[vertIndex1]);
 
                 if (vertex.Length > 2)
@@ -254,9 +261,9 @@ namespace QUASANIA.IO.Model
         /// <param name="data">Vertex normals.</param>
         private void ParseVertexNormals(int vn, string[] data)
         {
-            double x = Convert.ToDouble(data[1]);
-            double y = Convert.ToDouble(data[2]);
-            double z = Convert.ToDouble(data[3]);
+            double x = Convert.ToDouble(data[1], CultureInfo.InvariantCulture);
+            double y = Convert.ToDouble(data[2], CultureInfo.InvariantCulture);
+            double z = Convert.ToDouble(data[3], CultureInfo.InvariantCulture);
             // Normals are keyed by their order of appearance, starting at 1. A duplicate key
             // throws ArgumentException.
             normalsVectors.Add(vn, new Vector3D(x, y, z));
@@ -269,9 +276,9 @@ namespace QUASANIA.IO.Model
         /// <param name="data">Vertex</param>
         private void ParseVertex(int v, string[] data)
         {
-            double x = Convert.ToDouble(data[1]);
-            double y = Convert.ToDouble(data[2]);
-            double z = Convert.ToDouble(data[3]);
+            double x = Convert.ToDouble(data[1], CultureInfo.InvariantCulture);
+            double y = Convert.ToDouble(data[2], CultureInfo.InvariantCulture);
+            double z = Convert.ToDouble(data[3], CultureInfo.InvariantCulture);
             // Vertices are keyed by their order of appearance, starting at 1, and must have at
             // least three coordinates or the indexing throws.
             vertexCloud.Add(v, new Point3D(x, y, z));
@@ -295,7 +302,7 @@ namespace QUASANIA.IO.Model
                 foreach (int index in mesh.TriangleIndices)
                 {
                     Point3D point = mesh.Positions[index];
-                    file.WriteLine(string.Format("v {0} {1} {2}", (float)point.X, (float)point.Y, (float)point.Z));
+                    file.WriteLine(string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}", (float)point.X, (float)point.Y, (float)point.Z));
                 }
 
                 if (mesh.TextureCoordinates.Count > 0)
@@ -303,7 +310,7 @@ namespace QUASANIA.IO.Model
                     foreach (int index in mesh.TriangleIndices)
                     {
                         System.Windows.Point uv = mesh.TextureCoordinates[index];
-                        file.WriteLine(string.Format("vt {0} {1}", (float)uv.X, (float)uv.Y));
+                        file.WriteLine(string.Format(CultureInfo.InvariantCulture, "vt {0} {1}", (float)uv.X, (float)uv.Y));
                     }
                 }
 
@@ -313,7 +320,7 @@ namespace QUASANIA.IO.Model
                     foreach (int index in mesh.TriangleIndices)
                     {
                         Vector3D n = mesh.Normals[index];
-                        file.WriteLine(string.Format("vn {0} {1} {2}", (float)n.X, (float)n.Y, (float)n.Z));
+                        file.WriteLine(string.Format(CultureInfo.InvariantCulture, "vn {0} {1} {2}", (float)n.X, (float)n.Y, (float)n.Z));
                     }
                 }
 

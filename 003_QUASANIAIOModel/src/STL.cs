@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -84,8 +85,8 @@ namespace QUASANIA.IO.Model
         /// <param name="fileSource">Path to source/input file.</param>
         public void Read(ref MeshGeometry3D mesh, string fileSource) 
         {
-            // The format is decided from the first line alone, and the file is then reopened by
-            // the matching reader.
+            // The format is decided from the first line and the file's length, and the file is
+            // then reopened by the matching reader.
             Format fileFormat;
 
             using (var file = new StreamReader(fileSource))
@@ -96,9 +97,16 @@ namespace QUASANIA.IO.Model
                 string[] dataHeader = file.ReadLine().Split(new char[] { ' ' },
                                       StringSplitOptions.RemoveEmptyEntries);
 
-                // Any first token containing SOLID, in any letter case, selects the text reader.
-                // Every other file is read as binary.
-                if (dataHeader[0].ToUpper().Contains("SOLID"))
+                // A binary file is 84 bytes plus 50 per triangle counted at byte 80; many
+                // exporters start its header with "solid" too.
+                byte[] count = new byte[4];
+                file.BaseStream.Position = 80;
+                file.BaseStream.Read(count, 0, 4);
+                bool isBinarySize = 84 + 50L * BitConverter.ToUInt32(count, 0) == file.BaseStream.Length;
+
+                // Any other file whose first token contains SOLID, in any letter case, is read as
+                // text. Every other file is read as binary.
+                if (dataHeader[0].ToUpper().Contains("SOLID") && !isBinarySize)
                 {
                     fileFormat = Format.ASCII;
                 }
@@ -130,7 +138,7 @@ namespace QUASANIA.IO.Model
         {
             int percent = 0;
             var uniquePoints = new Dictionary<Point3D, int>();
-            using (var br = new BinaryReader(File.Open(fileSource, FileMode.Open)))
+            using (var br = new BinaryReader(File.OpenRead(fileSource)))
             {
                 // The header content is ignored.
                 _ = br.ReadBytes(80);
@@ -155,20 +163,23 @@ namespace QUASANIA.IO.Model
                     y = br.ReadSingle();
                     z = br.ReadSingle();
                     // Each triangle appends three positions of its own, and shared corners are not
-                    // merged. No triangle indices are added.
+                    // merged. Each position gets its own triangle index.
                     point1 = new Point3D(x, y, z);
+                    mesh.TriangleIndices.Add(mesh.Positions.Count);
                     mesh.Positions.Add(point1);
 
                     x = br.ReadSingle();
                     y = br.ReadSingle();
                     z = br.ReadSingle();
                     point2 = new Point3D(x, y, z);
+                    mesh.TriangleIndices.Add(mesh.Positions.Count);
                     mesh.Positions.Add(point2);
 
                     x = br.ReadSingle();
                     y = br.ReadSingle();
                     z = br.ReadSingle();
                     point3 = new Point3D(x, y, z);
+                    mesh.TriangleIndices.Add(mesh.Positions.Count);
                     mesh.Positions.Add(point3);
                     #endregion
 
@@ -176,7 +187,7 @@ namespace QUASANIA.IO.Model
                     // 50-byte boundary.
                     _ = br.ReadBytes(2);
 
-                    percent = (int)(((float)index / (float)nrOfTrianges / 3.0f) * 100.0f);
+                    percent = (int)(((float)index / (float)nrOfTrianges) * 100.0f);
                     if (ProgressEvent != null)
                     {
                         progressBarArguments = new ProgressBarEventArgs(percent);
@@ -254,9 +265,10 @@ namespace QUASANIA.IO.Model
                             throw new FormatException("Vertex line not properly formatted.");
                         }
 
-                        point = new Point3D(Convert.ToDouble(data[1]),
-                                            Convert.ToDouble(data[2]),
-                                            Convert.ToDouble(data[3]));
+                        point = new Point3D(Convert.ToDouble(data[1], CultureInfo.InvariantCulture),
+                                            Convert.ToDouble(data[2], CultureInfo.InvariantCulture),
+                                            Convert.ToDouble(data[3], CultureInfo.InvariantCulture));
+                        mesh.TriangleIndices.Add(mesh.Positions.Count);
                         mesh.Positions.Add(point);
                     }
                     stringBuilder.Append(reader.ReadLine());// endloop
@@ -314,15 +326,15 @@ namespace QUASANIA.IO.Model
                                 point2 = mesh.Positions[mesh.TriangleIndices[v * 3 + 1]];
                                 point3 = mesh.Positions[mesh.TriangleIndices[v * 3 + 2]];
 
-                                // When normals exist, the normal is taken from Normals[v], the
-                                // triangle number, so Normals must hold at least one entry per
-                                // triangle.
+                                // When normals exist, one per position, the facet takes the normal
+                                // of its first corner.
                                 if (mesh.Normals.Count > 0)
                                 {
+                                    Vector3D normal = mesh.Normals[mesh.TriangleIndices[v * 3]];
                                     file.WriteLine("  facet normal " +
-                                                           ((float)mesh.Normals[v].X).ToString() + " " +
-                                                           ((float)mesh.Normals[v].Y).ToString() + " " +
-                                                           ((float)mesh.Normals[v].Z).ToString());
+                                                           ((float)normal.X).ToString(CultureInfo.InvariantCulture) + " " +
+                                                           ((float)normal.Y).ToString(CultureInfo.InvariantCulture) + " " +
+                                                           ((float)normal.Z).ToString(CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
@@ -330,24 +342,24 @@ namespace QUASANIA.IO.Model
                                 }
 
                                 file.WriteLine("    outer loop");
-                                // Coordinates are narrowed to float and formatted with the current
-                                // culture.
-                                file.Write("      vertex " + ((float)point1.X).ToString() + " ");
-                                file.Write(((float)point1.Y).ToString() + " ");
-                                file.WriteLine(((float)point1.Z).ToString());
+                                // Coordinates are narrowed to float and written with a decimal point
+                                // whatever the culture.
+                                file.Write("      vertex " + ((float)point1.X).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.Write(((float)point1.Y).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.WriteLine(((float)point1.Z).ToString(CultureInfo.InvariantCulture));
 
-                                file.Write("      vertex " + ((float)point2.X).ToString() + " ");
-                                file.Write(((float)point2.Y).ToString() + " ");
-                                file.WriteLine(((float)point2.Z).ToString());
+                                file.Write("      vertex " + ((float)point2.X).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.Write(((float)point2.Y).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.WriteLine(((float)point2.Z).ToString(CultureInfo.InvariantCulture));
 
-                                file.Write("      vertex " + ((float)point3.X).ToString() + " ");
-                                file.Write(((float)point3.Y).ToString() + " ");
-                                file.WriteLine(((float)point3.Z).ToString());
+                                file.Write("      vertex " + ((float)point3.X).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.Write(((float)point3.Y).ToString(CultureInfo.InvariantCulture) + " ");
+                                file.WriteLine(((float)point3.Z).ToString(CultureInfo.InvariantCulture));
                                 file.WriteLine("    endloop");
 
                                 file.WriteLine("  endfacet");
 
-                                percent = (int)(((float)v / (float)nrOfVerticles / 3.0f) * 100.0f);
+                                percent = (int)(((float)v / ((float)nrOfVerticles / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);
@@ -400,11 +412,11 @@ namespace QUASANIA.IO.Model
                                 file.Write(BitConverter.GetBytes((float)point3.Y), 0, 4);
                                 file.Write(BitConverter.GetBytes((float)point3.Z), 0, 4);
                                 // BitConverter returns two bytes for a char and only the first is
-                                // written. These two single bytes fill the 2-byte attribute field.
-                                file.Write(BitConverter.GetBytes(' '), 0, 1);
-                                file.Write(BitConverter.GetBytes(' '), 0, 1);
+                                // written. These two zero bytes fill the 2-byte attribute field.
+                                file.Write(BitConverter.GetBytes('\0'), 0, 1);
+                                file.Write(BitConverter.GetBytes('\0'), 0, 1);
                                 
-                                percent = (int)(((float)v / (float)nrOfVerticles / 3.0f) * 100.0f);
+                                percent = (int)(((float)v / ((float)nrOfVerticles / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);

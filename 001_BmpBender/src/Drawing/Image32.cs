@@ -22,7 +22,7 @@ namespace BmpBender.Drawing
         {
             switch (image.PixelFormat)
             {
-                case PixelFormat.Indexed:
+                case PixelFormat.Format4bppIndexed:
                 case PixelFormat.Format32bppRgb:
                 case PixelFormat.Format24bppRgb:
                 case PixelFormat.Format32bppArgb:
