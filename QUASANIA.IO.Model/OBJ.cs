@@ -36,7 +36,7 @@ namespace QUASANIA.IO.Model
         /// <summary>
         /// Texture coordinates.
         /// </summary>
-        private Dictionary<int, Point> textutreCoords;
+        private Dictionary<int, Point> textureCoords;
 
         /// <summary>
         /// Normals.

@@ -145,13 +145,13 @@ namespace QUASANIA.IO.Model
 
                 // The loop reads exactly this many records. A file shorter than the count makes
                 // the BinaryReader throw EndOfStreamException.
-                int nrOfTrianges = br.ReadInt32();
+                int nrOfTriangles = br.ReadInt32();
 
                 double x = 0.0;
                 double y = 0.0;
                 double z = 0.0;
 
-                for (int index = 0; index < nrOfTrianges; index++)
+                for (int index = 0; index < nrOfTriangles; index++)
                 {
                     // The stored facet normal is discarded, so only positions reach the mesh.
                     _ = br.ReadSingle();
@@ -187,7 +187,7 @@ namespace QUASANIA.IO.Model
                     // 50-byte boundary.
                     _ = br.ReadBytes(2);
 
-                    percent = (int)(((float)index / (float)nrOfTrianges) * 100.0f);
+                    percent = (int)(((float)index / (float)nrOfTriangles) * 100.0f);
                     if (ProgressEvent != null)
                     {
                         progressBarArguments = new ProgressBarEventArgs(percent);
@@ -308,9 +308,9 @@ namespace QUASANIA.IO.Model
         public void Save(MeshGeometry3D mesh, string fileDestination, Format format)
         {
             int percent = 0;
-            // This is the number of indices, not triangles. The loops use count / 3, so leftover
-            // indices are ignored, and a mesh without TriangleIndices writes no facets.
-            int nrOfVerticles = mesh.TriangleIndices.Count;
+            // The loops use count / 3, so leftover indices are ignored, and a mesh without
+            // TriangleIndices writes no facets.
+            int nrOfIndices = mesh.TriangleIndices.Count;
 
             switch (format)
             {
@@ -320,7 +320,7 @@ namespace QUASANIA.IO.Model
                         {
                             file.WriteLine("solid OBJECT");
 
-                            for (int v = 0; v < (nrOfVerticles / 3); v++)
+                            for (int v = 0; v < (nrOfIndices / 3); v++)
                             {
                                 point1 = mesh.Positions[mesh.TriangleIndices[v * 3]];
                                 point2 = mesh.Positions[mesh.TriangleIndices[v * 3 + 1]];
@@ -359,7 +359,7 @@ namespace QUASANIA.IO.Model
 
                                 file.WriteLine("  endfacet");
 
-                                percent = (int)(((float)v / ((float)nrOfVerticles / 3.0f)) * 100.0f);
+                                percent = (int)(((float)v / ((float)nrOfIndices / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);
@@ -389,9 +389,9 @@ namespace QUASANIA.IO.Model
                             file.Write(Encoding.Default.GetBytes(paddedFileName), 0, 80);
                             // The count is written as four bytes in machine byte order, matching
                             // the reader's ReadInt32 on the same machine.
-                            file.Write(BitConverter.GetBytes(nrOfVerticles / 3), 0, 4);
+                            file.Write(BitConverter.GetBytes(nrOfIndices / 3), 0, 4);
 
-                            for (int v = 0; v < (nrOfVerticles / 3); v++)
+                            for (int v = 0; v < (nrOfIndices / 3); v++)
                             {
                                 point1 = mesh.Positions[mesh.TriangleIndices[v * 3]];
                                 point2 = mesh.Positions[mesh.TriangleIndices[v * 3 + 1]];
@@ -416,7 +416,7 @@ namespace QUASANIA.IO.Model
                                 file.Write(BitConverter.GetBytes('\0'), 0, 1);
                                 file.Write(BitConverter.GetBytes('\0'), 0, 1);
                                 
-                                percent = (int)(((float)v / ((float)nrOfVerticles / 3.0f)) * 100.0f);
+                                percent = (int)(((float)v / ((float)nrOfIndices / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);

@@ -54,7 +54,7 @@ namespace BmpBender.Drawing
         private static void ResizeImage(ref Bitmap image)
         {
             double pixelCount = 0;
-            double percent = 0;
+            double factor = 0;
             // Resolution is reset to 96 DPI before any size checks.
             image.SetResolution(96f, 96f);
             pixelCount = image.Width * image.Height;
@@ -65,8 +65,8 @@ namespace BmpBender.Drawing
 
             // Width and height are both divided by this value, the square root of the ratio to the
             // limit, so 2,560,000 pixels gives 2 and 1,000,000 gives 1.25: 800x800, 640,000 pixels.
-            percent = Math.Sqrt(pixelCount / MAX_PIXEL_COUNT);            
-            SmallinizeImage(ref image, percent);
+            factor = Math.Sqrt(pixelCount / MAX_PIXEL_COUNT);            
+            SmallinizeImage(ref image, factor);
         }
 
         private static double SuggestedSize(ref Bitmap image)
@@ -116,15 +116,15 @@ namespace BmpBender.Drawing
             return totalMemory / 1048576d;
         }
 
-        private static void SmallinizeImage(ref Bitmap image, double percent)
+        private static void SmallinizeImage(ref Bitmap image, double factor)
         {
             int width = image.Width;
             int height = image.Height;           
-            int resizedWdith = Convert.ToInt32(width / percent);
-            int resizedheight = Convert.ToInt32(height / percent);
+            int resizedWidth = Convert.ToInt32(width / factor);
+            int resizedHeight = Convert.ToInt32(height / factor);
 
             ReduceImageFilter reducer = new ReduceImageFilter();
-            reducer.ReduceImage(ref image, resizedWdith, resizedheight);
+            reducer.ReduceImage(ref image, resizedWidth, resizedHeight);
         }
 
         private static bool GetThumbnailImageAbort()
