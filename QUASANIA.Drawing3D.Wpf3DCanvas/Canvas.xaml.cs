@@ -104,7 +104,7 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
                 var changedY = (_actualPosition.Y - _mouseLastPosition.Y)/100;
 
                 _transform3DGroup = _geometry.Transform as Transform3DGroup;
-                _translateTransform3D = new TranslateTransform3D(new Vector3D(changedX, changedY, 00));
+                _translateTransform3D = new TranslateTransform3D(new Vector3D(changedX, changedY, 0));
                 // Every move appends a new transform, so the group keeps growing until
                 // ResetTransform replaces it.
                 _transform3DGroup.Children.Add(_translateTransform3D);
@@ -145,7 +145,7 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
                         }
                         else if (changedX < 0 && changedY < 0)
                         {
-                            angle += (2*Math.PI/2);
+                            angle += Math.PI;
                         }
                         else if (changedX > 0 && changedY < 0)
                         {
@@ -242,7 +242,7 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
                     _diffuseSurfaceMaterial = new DiffuseMaterial(imageBrush);
                     // With a black ambient colour the white AmbientLight adds nothing, so shading
                     // comes only from the directional light.
-                    _diffuseSurfaceMaterial.AmbientColor = Color.FromRgb(0, 0, 0);
+                    _diffuseSurfaceMaterial.AmbientColor = Colors.Black;
                     _geometry.Material = _diffuseSurfaceMaterial;
                 }
             }
@@ -262,12 +262,12 @@ namespace QUASANIA.Drawing3D.Wpf3DCanvas
             {
                 case MaterialSide.Surface:
                     _diffuseSurfaceMaterial = new DiffuseMaterial(solidColorBrush);
-                    _diffuseSurfaceMaterial.AmbientColor = Color.FromRgb(0, 0, 0);
+                    _diffuseSurfaceMaterial.AmbientColor = Colors.Black;
                     _geometry.Material = _diffuseSurfaceMaterial;
                     break;
                 case MaterialSide.Backing:
                     _diffuseBackMaterial = new DiffuseMaterial(solidColorBrush);
-                    _diffuseBackMaterial.AmbientColor = Color.FromRgb(0, 0, 0);
+                    _diffuseBackMaterial.AmbientColor = Colors.Black;
                     _geometry.BackMaterial = _diffuseBackMaterial;
                     break;
             }

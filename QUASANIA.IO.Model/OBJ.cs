@@ -155,7 +155,7 @@ namespace QUASANIA.IO.Model
                     }
                     stringBuilder.Remove(0, stringBuilder.Length);
 
-                    percent = (int)(((float)fileRunningReadSize / (float)fileSize) * 100.0f);
+                    percent = (int)(((float)fileRunningReadSize / fileSize) * 100.0f);
                     if (ProgressEvent != null)
                     {
                         progressBarArguments = new ProgressBarEventArgs(percent);
@@ -291,7 +291,6 @@ namespace QUASANIA.IO.Model
         /// <param name="fileDestination">Path to destination/output file.</param>
         public void Save(MeshGeometry3D mesh, string fileDestination)
         {
-            int nrOfTriangles = mesh.TriangleIndices.Count;
             using (StreamWriter file = new StreamWriter(fileDestination))
             {
                 file.WriteLine("# " + Path.GetFileNameWithoutExtension(fileDestination));

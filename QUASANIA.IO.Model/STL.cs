@@ -187,7 +187,7 @@ namespace QUASANIA.IO.Model
                     // 50-byte boundary.
                     _ = br.ReadBytes(2);
 
-                    percent = (int)(((float)index / (float)nrOfTriangles) * 100.0f);
+                    percent = (int)(((float)index / nrOfTriangles) * 100.0f);
                     if (ProgressEvent != null)
                     {
                         progressBarArguments = new ProgressBarEventArgs(percent);
@@ -277,7 +277,7 @@ namespace QUASANIA.IO.Model
 
                     stringBuilder.Append(reader.ReadLine());// endfacet
 
-                    percent = (int)(((float)fileRunningReadSize / (float)fileSize) * 100.0f);
+                    percent = (int)(((float)fileRunningReadSize / fileSize) * 100.0f);
                     if (ProgressEvent != null)
                     {
                         progressBarArguments = new ProgressBarEventArgs(percent);
@@ -359,7 +359,7 @@ namespace QUASANIA.IO.Model
 
                                 file.WriteLine("  endfacet");
 
-                                percent = (int)(((float)v / ((float)nrOfIndices / 3.0f)) * 100.0f);
+                                percent = (int)(((float)v / (nrOfIndices / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);
@@ -416,7 +416,7 @@ namespace QUASANIA.IO.Model
                                 file.Write(BitConverter.GetBytes('\0'), 0, 1);
                                 file.Write(BitConverter.GetBytes('\0'), 0, 1);
                                 
-                                percent = (int)(((float)v / ((float)nrOfIndices / 3.0f)) * 100.0f);
+                                percent = (int)(((float)v / (nrOfIndices / 3.0f)) * 100.0f);
                                 if (ProgressEvent != null)
                                 {
                                     progressBarArguments = new ProgressBarEventArgs(percent);

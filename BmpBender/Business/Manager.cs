@@ -233,7 +233,7 @@ namespace BmpBender.Business
             /// <param name="fileName">Name of the file.</param>
             internal void ReadModel(Canvas canvas, string fileName)
             {
-                MeshGeometry3D mesh3d = (MeshGeometry3D)canvas.Mesh;
+                MeshGeometry3D mesh3d = canvas.Mesh;
                 // The extension check ignores case. Any other extension leaves the mesh unchanged.
                 if (fileName.ToUpper().EndsWith(".OBJ"))
                 {
@@ -309,7 +309,7 @@ namespace BmpBender.Business
             /// <param name="fileName">Name of the file.</param>
             internal void SaveModel(Canvas canvas, ModelFormat modelType, string fileName)
             {
-                MeshGeometry3D mesh3d = (MeshGeometry3D)canvas.Mesh;
+                MeshGeometry3D mesh3d = canvas.Mesh;
                 // An empty mesh writes nothing and leaves no file behind.
                 if (canvas.Mesh.Positions.Count == 0) return;
                 if (modelType == ModelFormat.ASC)

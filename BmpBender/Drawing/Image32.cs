@@ -166,7 +166,7 @@ namespace BmpBender.Drawing
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {                
                 // Any failure while reading is reported as transparency being present.
                 return true;
