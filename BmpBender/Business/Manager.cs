@@ -117,7 +117,7 @@ namespace BmpBender.Business
             }
 
             private void stl_ProgressEvent(object sender, STL.ProgressBarEventArgs e)
-             {
+            {
                 if (_progressEvent != null)
                 {
                     _progressEvent(this, new ProgressBarEventArgs(e.Percent));
