@@ -287,16 +287,7 @@ namespace QUASANIA.IO.Model
             }
 
             Helper.TranslateToPositiveQuadrant(ref mesh);
-
-            // Scales x and y by 1 / (size − 1). With SizeX = 11, a vertex at x = 5 maps to u =
-            // 0.5. A size of exactly 1 divides by zero and yields infinity rather than throwing.
-            double invertedSizeX = 1.0 / (mesh.Bounds.SizeX - 1.0);
-            double invertedSizeY = 1.0 / (mesh.Bounds.SizeY - 1.0);
-
-            foreach (Point3D vertex in mesh.Positions)
-            {
-                mesh.TextureCoordinates.Add(new System.Windows.Point(vertex.X * invertedSizeX, vertex.Y * invertedSizeY));
-            }
+            Helper.SetTextureCoords(ref mesh);
         }
 
         /// <summary>
